@@ -104,3 +104,10 @@ public class MouseLock : MonoBehaviour
    
 
 }
+
+public enum RotationAxes
+{
+    MouseXAndY,
+    MouseX,
+    MouseY
+}
