@@ -68,6 +68,7 @@ public class HeliGunController : MonoBehaviour
         prefebgunBullet.SetActive(false);
         // The hidden bullet is parked 5 units above the muzzle flash, ready for the next shot.
         prefebgunBullet.transform.position = heliMuzzelFlash.transform.position + new Vector3(0, 5, 0);
+        isFire = true;
     }
 
 }
