@@ -26,15 +26,6 @@ public class HeliMainWingSpin : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // This runs before the sound block below, which sets the gun sound again in the same frame
-        // while isRotateTowardsPlayer holds.
-        if(SPlayerRotation.isPause == true)
-        {
-            this.transform.Find("Gun/HeliGunSound").gameObject.SetActive(false);
-        }
-
-
-
         backFan.transform.Rotate(wingsSpeed * Time.deltaTime, 0, 0);
         topfan.transform.Rotate(0, 0, wingsSpeed * Time.deltaTime);
         if (HeliInstantiate.isRotateTowardsPlayer == true)
@@ -58,7 +49,11 @@ public class HeliMainWingSpin : MonoBehaviour
             this.transform.Find("Gun/muzzleFlash").gameObject.SetActive(false);
             this.transform.Find("Gun/HeliGunSound").gameObject.SetActive(false);
         }
-        
+        // Last, so that a pause silences the gun whatever the blocks above set.
+        if(SPlayerRotation.isPause == true)
+        {
+            this.transform.Find("Gun/HeliGunSound").gameObject.SetActive(false);
+        }
 
     }
 
