@@ -29,6 +29,10 @@ namespace UnityEngine
             {
                 var clone = (Component)component.MemberwiseClone();
                 clone.gameObject = copy;
+                if (clone is MonoBehaviour behaviour)
+                {
+                    behaviour.started = false;
+                }
                 copy.components.Add(clone);
             }
             return copy;
