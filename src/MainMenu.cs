@@ -74,9 +74,9 @@ public class MainMenu : MonoBehaviour
 
 
     /// <summary>
-    /// SW and SH are read once here, so all later layout uses the screen size at construction time.
+    /// SW and SH are read once here, so all later layout uses the screen size at Awake.
     /// </summary>
-    public MainMenu()
+    void Awake()
     {
         SW = Screen.width;
         SH = Screen.height;

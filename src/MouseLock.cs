@@ -22,10 +22,10 @@ public class MouseLock : MonoBehaviour
 
     private Rect rectRotate;
 
-    public MouseLock()
+    void Awake()
     {
         // The drag area is the left 85% of the screen at full height, so touches in the right 15%
-        // never turn the view. The size is cached at construction.
+        // never turn the view. The size is cached in Awake.
         rectRotate = new Rect(0, 0, Screen.width - Screen.width * 0.15f, Screen.height);
 
 

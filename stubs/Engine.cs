@@ -20,6 +20,7 @@ namespace UnityEngine
         internal static List<(IEnumerator routine, float due, int frame)> coroutines = new List<(IEnumerator, float, int)>();
         internal static List<(Object obj, float due)> destroys = new List<(Object, float)>();
         internal static int levelToLoad = -1;
+        internal static bool constructing;
         static int frameCount;
 
         public static void Reset()
@@ -35,8 +36,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// One frame over the behaviours of active objects: Start before the first Update, Update,
-        /// due coroutines, OnGUI, due Destroys and level loads; then the frame's input is cleared.
+        /// One frame over the behaviours of active objects: Awake and Start before the first Update,
+        /// Update, due coroutines, OnGUI, due Destroys and level loads; then the input is cleared.
         /// </summary>
         public static void Frame(float dt)
         {
@@ -51,6 +52,7 @@ namespace UnityEngine
             foreach (var behaviour in behaviours.Where(b => !b.started))
             {
                 behaviour.started = true;
+                Call(behaviour, "Awake");
                 Call(behaviour, "Start");
             }
             Run(behaviours, "Update");
@@ -118,8 +120,27 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width;
-        public static int height;
+        static int w, h;
+
+        public static int width
+        {
+            get { return Read(w); }
+            set { w = value; }
+        }
+
+        public static int height
+        {
+            get { return Read(h); }
+            set { h = value; }
+        }
+
+        /// <summary>
+        /// As in the engine, the size may not be read in a behaviour's constructor.
+        /// </summary>
+        static int Read(int size)
+        {
+            return Engine.constructing ? throw new InvalidOperationException("Screen may not be read in a MonoBehaviour constructor") : size;
+        }
     }
 
     public enum KeyCode
