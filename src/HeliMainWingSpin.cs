@@ -19,6 +19,7 @@ public class HeliMainWingSpin : MonoBehaviour
     public static bool isFire = true;
 
     public PlayerRotation SPlayerRotation;
+    private bool isBlink;
 
 
    
@@ -30,9 +31,12 @@ public class HeliMainWingSpin : MonoBehaviour
         topfan.transform.Rotate(0, 0, wingsSpeed * Time.deltaTime);
         if (HeliInstantiate.isRotateTowardsPlayer == true)
         {
-            // A new blink starts on every frame that isRotateTowardsPlayer holds. Each run shows
-            // the flash for one second and then hides it.
-            StartCoroutine(blink());
+            // A new blink starts once the last has ended. Each run shows the flash for one second
+            // and then hides it.
+            if (!isBlink)
+            {
+                StartCoroutine(blink());
+            }
             // Only the exact string "False" mutes the gun. Any other value, including an unset
             // key, turns the sound on.
             if (PlayerPrefs.GetString("SoundOn") == "False")
@@ -59,9 +63,11 @@ public class HeliMainWingSpin : MonoBehaviour
 
     public IEnumerator blink()
     {
+        isBlink = true;
         this.transform.Find("Gun/muzzleFlash").gameObject.SetActive(true);
         yield return new WaitForSeconds(1);
         this.transform.Find("Gun/muzzleFlash").gameObject.SetActive(false);
+        isBlink = false;
 
     }
 

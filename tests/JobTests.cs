@@ -173,6 +173,8 @@ public class JobTests
         Program.Run("attack on");
         Assert.True(flash.activeSelf);
         Assert.True(sound.activeSelf);
+        Program.Run("wait 1.5");
+        Assert.True(flash.activeSelf);
         Program.Run("pause on");
         Assert.False(sound.activeSelf);
         Program.Run("pause off");
