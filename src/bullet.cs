@@ -16,22 +16,20 @@ public class bullet : MonoBehaviour
     /// </summary>
     void OnCollisionEnter(Collision collision)
     {
-        // This local hides the inherited gameObject property. Within this method it names the
-        // spawned explosion.
-        GameObject gameObject;
+        GameObject explosion;
         if (collision.gameObject.tag == "Container")
         {
             collision.gameObject.SetActive(false);
             hitTarget.gameObject.SetActive(false);
-            gameObject = (GameObject)Instantiate(prefebExplosion, this.transform.position, this.transform.rotation);
-            Destroy(gameObject, 3);
+            explosion = (GameObject)Instantiate(prefebExplosion, this.transform.position, this.transform.rotation);
+            Destroy(explosion, 3);
         }
         else
         {
             collision.gameObject.SetActive(false);
             hitTarget.gameObject.SetActive(false);
-            gameObject = (GameObject)Instantiate(prefebExplosion, this.transform.position, this.transform.rotation);
-            Destroy(gameObject, 3);
+            explosion = (GameObject)Instantiate(prefebExplosion, this.transform.position, this.transform.rotation);
+            Destroy(explosion, 3);
 
         }
     }
