@@ -6,13 +6,13 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each job of DESIGN.md, driven through the host's commands and the stand-in's frames.
+/// What each script does, driven through the host's commands and the stand-in's frames.
 /// </summary>
-public class JobTests
+public class GameTests
 {
     readonly StringWriter output = new StringWriter();
 
-    public JobTests()
+    public GameTests()
     {
         Console.SetOut(output);
         MainMenu.isQuit = MainMenu.isPlay = false;
