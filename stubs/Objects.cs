@@ -116,9 +116,16 @@ namespace UnityEngine
         /// </summary>
         public T AddComponent<T>() where T : Component, new()
         {
+            T component;
             Engine.constructing = true;
-            var component = new T { gameObject = this, name = name };
-            Engine.constructing = false;
+            try
+            {
+                component = new T { gameObject = this, name = name };
+            }
+            finally
+            {
+                Engine.constructing = false;
+            }
             foreach (var field in typeof(T).GetFields().Where(f => f.FieldType == typeof(GUIStyle)))
             {
                 field.SetValue(component, field.GetValue(component) ?? new GUIStyle());
